@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Content;
 
-using RainbowRunner.Menus;
 using Rainbow_Runner;
 
 namespace Rainbow_Runner
@@ -77,6 +76,9 @@ namespace Rainbow_Runner
 
         public enum BossType { Cardinus, Monarchus, Tankus, Wizardus }
         public enum EnemyType { Text, Wall, Cat, Bird, UFO, Rocket, Cart };
+        public enum Color { White = 0, Blue = 1, Yellow = 2, Red = 3, Green = 4, Rainbow = 666 };
+        public enum SoundEffect { ENTER = 0, SELECT = 1, BACK = 5 }; // indexes into SoundManager's soundNames
+        public static class SNDindex { public const int bossIntro = 2, ricochet = 4, hit = 9, bossAction = 10, bossEncounter = 11; }
 
         //-- Static Variables --
         public static GameState gameState = GameState.Title; //used in GameplayScreen

@@ -253,7 +253,7 @@ namespace Rainbow_Runner
 
                         if (ToolSet.GAMEBEATEN == false)
                         {
-                            if (ToolSet.GAMETYPE == ToolSet.GameType.STORY)
+                            if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                                 ToolSet.LEVEL.ResetAll(ToolSet.STAGENUMBER);
                             else
                                 ToolSet.LEVEL.ResetAll(0);
@@ -336,7 +336,7 @@ namespace Rainbow_Runner
                                     titleMenu.highScoreTable.displayToggle = false;
                                     player.Die(true);
 
-                                    if (ToolSet.GAMETYPE == ToolSet.GameType.STORY)
+                                    if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                                         ToolSet.LEVEL.ResetAll(ToolSet.STAGENUMBER);
                                     else
                                         ToolSet.LEVEL.ResetAll(0);
@@ -429,7 +429,7 @@ namespace Rainbow_Runner
                                 ToolSet.TUTORIALINDEX = 0;
                                 player.Die(true);
 
-                                if (ToolSet.GAMETYPE == ToolSet.GameType.STORY)
+                                if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                                     ToolSet.LEVEL.ResetAll(ToolSet.STAGENUMBER);
                                 else
                                     ToolSet.LEVEL.ResetAll(0);
@@ -816,7 +816,7 @@ namespace Rainbow_Runner
 
                     if (PAUSEOPTIONINDEX != 1)
                     {
-                        if (ToolSet.GAMETYPE == ToolSet.GameType.STORY)
+                        if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                             spriteBatch.DrawString(ToolSet.spriteFontSmall2, ("restart level"), new Vector2(240, 445), transparentColor);
                         else
                             spriteBatch.DrawString(ToolSet.spriteFontSmall2, ("restart"), new Vector2(240, 445), transparentColor);
@@ -840,7 +840,7 @@ namespace Rainbow_Runner
                             break;
 
                         case 1:
-                            if (ToolSet.GAMETYPE == ToolSet.GameType.STORY)
+                            if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                                 spriteBatch.DrawString(ToolSet.spriteFontSmall2, ("restart level"), new Vector2(240, 445), opaqueColor);
                             else
                                 spriteBatch.DrawString(ToolSet.spriteFontSmall2, ("restart"), new Vector2(240, 445), opaqueColor);

@@ -20,7 +20,7 @@ namespace Rainbow_Runner
 
             if(ToolSet.GAMETYPE == ToolSet.GameType.WALLRUN)
             {
-                if (ToolSet.DIFFICULTY == ToolSet.Difficulty.NONE || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
+                if (ToolSet.DIFFICULTY == ToolSet.Difficulty.BEGINNER || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
                 {
                     creationIndex = ToolSet.rnd.Next(0, 5); //EASY
                 }
@@ -32,7 +32,7 @@ namespace Rainbow_Runner
             }
             else
             {
-                if (ToolSet.DIFFICULTY == ToolSet.Difficulty.NONE || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
+                if (ToolSet.DIFFICULTY == ToolSet.Difficulty.BEGINNER || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
                 {
                     creationIndex = ToolSet.rnd.Next(0, 9); //EASY
                 }
@@ -54,7 +54,7 @@ namespace Rainbow_Runner
             ////////////////////////////////////////
 
             #region EASYBLOCK
-            if (ToolSet.DIFFICULTY == ToolSet.Difficulty.NONE || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
+            if (ToolSet.DIFFICULTY == ToolSet.Difficulty.BEGINNER || ToolSet.DIFFICULTY == ToolSet.Difficulty.EASY)
             {
                 
 
@@ -133,7 +133,7 @@ namespace Rainbow_Runner
             ////////////////////////////////////////
             #region HARDBLOCK
 
-            if (ToolSet.DIFFICULTY != ToolSet.Difficulty.NONE && ToolSet.DIFFICULTY != ToolSet.Difficulty.EASY)
+            if (ToolSet.DIFFICULTY != ToolSet.Difficulty.BEGINNER && ToolSet.DIFFICULTY != ToolSet.Difficulty.EASY)
             {
                 //Block 1.
                 switch (creationIndex)
@@ -286,7 +286,7 @@ namespace Rainbow_Runner
             ////////////////////////////////////////
             #region CRAZY
 
-            if (ToolSet.DIFFICULTY != ToolSet.Difficulty.NONE && ToolSet.DIFFICULTY != ToolSet.Difficulty.EASY)
+            if (ToolSet.DIFFICULTY != ToolSet.Difficulty.BEGINNER && ToolSet.DIFFICULTY != ToolSet.Difficulty.EASY)
             {
                 //Block 1.
                 switch (modifierIndex)

@@ -502,7 +502,7 @@ namespace Rainbow_Runner
                 else
                     drawWhite = false;
 
-                if (ToolSet.GAMETYPE == ToolSet.GameType.SINGLELEVEL || ToolSet.GAMETYPE == ToolSet.GameType.ENDLESS)
+                if (ToolSet.GAMETYPE == ToolSet.GameType.ARCADE || ToolSet.GAMETYPE == ToolSet.GameType.ENDLESS)
                     if (ToolSet.PARAM_LEVEL < 3)
                     {
                         if (ToolSet.PARAM_EXP >= 1000)
@@ -644,7 +644,7 @@ namespace Rainbow_Runner
             }
             #endregion
             #region Boss collision
-                if (ToolSet.GAMETYPE == ToolSet.GameType.BOSSRUSH || ToolSet.GAMETYPE == ToolSet.GameType.SINGLELEVEL)
+                if (ToolSet.GAMETYPE == ToolSet.GameType.BOSSRUSH || ToolSet.GAMETYPE == ToolSet.GameType.ARCADE)
                 {
                     if (level.boss.isActive && !level.boss.isDying)
                     {
