@@ -30,9 +30,14 @@ namespace RainbowRunner.Tests
         static readonly Lazy<Driver> driver = new Lazy<Driver>(Start);
         internal static GameMain Game;
         static Exception crash;
+        static readonly ManualResetEventSlim ended = new ManualResetEventSlim();
+        public static readonly string SaveHome = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rr-tests-" + Guid.NewGuid().ToString("N"));
+        public static string SaveFile { get { return System.IO.Path.Combine(SaveHome, "RainbowRunner", "Rainbow_Runner", "rr_highscores.sav"); } }
 
         static Driver Start()
         {
+            // High scores and options are saved under the user's data folder: here, a folder of the test run's.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveHome);
             Driver started = null;
             ManualResetEventSlim ready = new ManualResetEventSlim();
             Thread thread = new Thread(() =>
@@ -52,6 +57,7 @@ namespace RainbowRunner.Tests
                     crash = e;
                     ready.Set();
                 }
+                ended.Set();
             });
             thread.IsBackground = true;
             thread.Start();
@@ -61,15 +67,23 @@ namespace RainbowRunner.Tests
             return started;
         }
 
-        /// <summary>Runs a script in the game's Update: each yield waits that many frames.</summary>
+        /// <summary>Runs a script in the game's Update: each yield waits that many drawn frames.</summary>
         public static void Play(IEnumerable<int> script, int seconds = 60)
         {
             TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
             driver.Value.Scripts.Enqueue(Tuple.Create(script.GetEnumerator(), done));
-            if (!done.Task.Wait(TimeSpan.FromSeconds(seconds)))
-                throw new TimeoutException("the script did not end" + (crash != null ? ": the game died: " + crash : ""));
+            if (WaitHandle.WaitAny(new[] { ((IAsyncResult)done.Task).AsyncWaitHandle, ended.WaitHandle }, TimeSpan.FromSeconds(seconds)) == WaitHandle.WaitTimeout)
+                throw new TimeoutException("the script did not end");
+            if (crash != null)
+                throw new InvalidOperationException("the game died", crash);
             if (done.Task.IsFaulted)
                 throw done.Task.Exception.InnerException;
+        }
+
+        /// <summary>Whether the game's Run has returned within the given seconds.</summary>
+        public static bool Ended(int seconds)
+        {
+            return ended.Wait(TimeSpan.FromSeconds(seconds)) && crash == null;
         }
 
         /// <summary>Runs code in the game's Update, between two frames.</summary>
@@ -135,7 +149,9 @@ namespace RainbowRunner.Tests
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int SetVirtualButton(IntPtr joystick, int button, byte value);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] delegate int SetVirtualAxis(IntPtr joystick, int axis, short value);
 
-        sealed class Driver : GameComponent
+        // Steps a script once a frame that was drawn: the game's Update can run several times in one
+        // frame while it catches up, and SDL reads the gamepad once a frame.
+        sealed class Driver : DrawableGameComponent
         {
             public readonly ConcurrentQueue<Tuple<IEnumerator<int>, TaskCompletionSource<bool>>> Scripts =
                 new ConcurrentQueue<Tuple<IEnumerator<int>, TaskCompletionSource<bool>>>();
@@ -145,6 +161,7 @@ namespace RainbowRunner.Tests
             readonly ManualResetEventSlim ready;
             Tuple<IEnumerator<int>, TaskCompletionSource<bool>> current;
             int wait;
+            bool drawn;
 
             public Driver(Game game, ManualResetEventSlim ready) : base(game)
             {
@@ -166,9 +183,17 @@ namespace RainbowRunner.Tests
                 return Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(library, name));
             }
 
+            public override void Draw(GameTime gameTime)
+            {
+                drawn = true;
+            }
+
             public override void Update(GameTime gameTime)
             {
                 ready.Set();
+                if (!drawn)
+                    return;
+                drawn = false;
                 if (wait > 0 && --wait > 0)
                     return;
                 while (current != null || Scripts.TryDequeue(out current))
