@@ -73,7 +73,10 @@ namespace RainbowRunner.Tests
             TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
             driver.Value.Scripts.Enqueue(Tuple.Create(script.GetEnumerator(), done));
             if (WaitHandle.WaitAny(new[] { ((IAsyncResult)done.Task).AsyncWaitHandle, ended.WaitHandle }, TimeSpan.FromSeconds(seconds)) == WaitHandle.WaitTimeout)
+            {
+                done.TrySetCanceled();
                 throw new TimeoutException("the script did not end");
+            }
             if (crash != null)
                 throw new InvalidOperationException("the game died", crash);
             if (done.Task.IsFaulted)
@@ -198,6 +201,11 @@ namespace RainbowRunner.Tests
                     return;
                 while (current != null || Scripts.TryDequeue(out current))
                 {
+                    if (current.Item2.Task.IsCanceled)
+                    {
+                        current = null;
+                        continue;
+                    }
                     bool more;
                     try
                     {

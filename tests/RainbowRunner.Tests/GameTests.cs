@@ -46,6 +46,7 @@ namespace RainbowRunner.Tests
         {
             Play(OptionsScript());
             Assert.Contains("<OPTION_SOUTHPAW>true</OPTION_SOUTHPAW>", System.IO.File.ReadAllText(SaveFile));
+            System.IO.File.Delete(SaveFile); // the tests after this one play with the default options
         }
 
         static IEnumerable<int> OptionsScript()
@@ -109,29 +110,302 @@ namespace RainbowRunner.Tests
             SetAxis(Axis.LeftX, 32000);
             yield return 10;
             SetAxis(Axis.LeftX, 0);
-            Assert.True(player.position.X > x);
+            Assert.True(player.position.X > x, "moved right");
             SetButton(Button.RightShoulder, true);
             yield return 5;
-            Assert.True(player.position.Y < ToolSet.FloorPoint);
+            Assert.True(player.position.Y < ToolSet.FloorPoint, "jumped");
             SetButton(Button.RightShoulder, false);
             SetAxis(Axis.RightX, 32000);
             yield return 3;
             Assert.Contains(Field<Bullet[]>(player, "bulletList"), b => b.isActive);
             SetAxis(Axis.RightX, 0);
 
-            Enemy wall = null;
-            foreach (int f in Until(() => (wall = ToolSet.LEVEL.enemyList.FirstOrDefault(e => e.isActive && e.TypeIndex == 0)) != null, 1200, "a wall")) yield return f;
-            foreach (int f in Press(colourButtons[wall.colorIndex])) yield return f;
-            Assert.True(wall.colorIndex == player.colorIndex, "wall " + wall.colorIndex + " player " + player.colorIndex + " scheme " + ToolSet.OPTION_CONTROLTYPE + " " + Field<Microsoft.Xna.Framework.Input.Buttons>(player, "button_Green"));
             ulong score = ToolSet.SCORE_ACTUAL;
-            foreach (int f in Until(() => !wall.isActive, 600, "the wall to pass")) yield return f;
-            Assert.True(ToolSet.SCORE_ACTUAL > score);
-
+            foreach (int f in MeetWalls(true, () => ToolSet.SCORE_ACTUAL > score)) yield return f;
+            Assert.Equal(16257UL, ToolSet.SCORE_ACTUAL - score);
             int lives = ToolSet.PARAM_LIVES;
-            foreach (int f in Until(() => (wall = ToolSet.LEVEL.enemyList.FirstOrDefault(e => e.isActive && e.TypeIndex == 0)) != null, 1200, "a wall")) yield return f;
-            foreach (int f in Press(colourButtons[wall.colorIndex % 4 + 1])) yield return f;
-            foreach (int f in Until(() => !wall.isActive || ToolSet.PARAM_LIVES < lives, 600, "the wall to pass")) yield return f;
+            foreach (int f in MeetWalls(false, () => ToolSet.PARAM_LIVES < lives)) yield return f;
             Assert.Equal(lives - 1, ToolSet.PARAM_LIVES);
+        }
+
+        /// <summary>Takes on the walls that come, in their colour or another, until what is
+        /// awaited happens (a wall that comes while the player respawns passes harmlessly).</summary>
+        static IEnumerable<int> MeetWalls(bool matching, Func<bool> happened)
+        {
+            for (int tries = 0; !happened(); tries++)
+            {
+                Assert.True(tries < 4, "no wall did it");
+                Enemy wall = null;
+                foreach (int f in Until(() => (wall = ToolSet.LEVEL.enemyList.FirstOrDefault(e => e.isActive && e.TypeIndex == 0)) != null, 1200, "a wall")) yield return f;
+                int colour = matching ? wall.colorIndex : wall.colorIndex % 4 + 1;
+                foreach (int f in Press(colourButtons[colour])) yield return f;
+                Assert.Equal(colour, TheGame.Player.colorIndex);
+                foreach (int f in Until(() => !wall.isActive || happened(), 600, "the wall to pass")) yield return f;
+            }
+        }
+
+        [Fact]
+        public void TheBossClosesTheStageAndItsDeathLeadsToTheNextStageOrToGameBeatenInTrial()
+        {
+            Play(BossScript(), 120);
+        }
+
+        static IEnumerable<int> BossScript()
+        {
+            foreach (int f in StartGame(0, 0, trial: false)) yield return f;
+            foreach (int f in KillTheBoss()) yield return f;
+            foreach (int f in Until(() => ToolSet.STAGENUMBER == 1, 600, "the next stage")) yield return f;
+            Assert.False(ToolSet.GAMEBEATEN);
+            Assert.Equal(1, ToolSet.LEVEL.boss.bossIndex);
+            Assert.True(ToolSet.LevelBlockCount > 0);
+
+            Guide.SimulateTrialMode = true;
+            foreach (int f in KillTheBoss()) yield return f;
+            foreach (int f in Until(() => ToolSet.GAMEOVER, 600, "game beaten")) yield return f;
+            Assert.True(ToolSet.GAMEBEATEN);
+        }
+
+        /// <summary>Brings the boss on at once (its release time is minutes into a stage), weakens it
+        /// to one shot and shoots it as a player would.</summary>
+        static IEnumerable<int> KillTheBoss()
+        {
+            Boss boss = ToolSet.LEVEL.boss;
+            SetField(ToolSet.LEVEL, "releaseTimer", boss.releaseTime);
+            foreach (int f in Until(() => boss.isActive, 60, "the boss")) yield return f;
+            foreach (int f in Until(() => boss.beenIntroduced, 900, "the boss to begin")) yield return f;
+            boss.HP = 100;
+            Player player = TheGame.Player;
+            for (int i = 0; !boss.isDying; i++)
+            {
+                Assert.True(i < 900, "the boss was not hit: HP " + boss.HP + ", lives " + ToolSet.PARAM_LIVES + ", boss at " + boss.damageBounds + ", player at " + player.position);
+                if (player.isAlive)
+                {
+                    Microsoft.Xna.Framework.Vector2 aim = boss.damageBounds.Center.ToVector2() - player.position;
+                    aim.Normalize();
+                    SetAxis(Axis.RightX, (short)(aim.X * 32000));
+                    SetAxis(Axis.RightY, (short)(aim.Y * 32000));
+                }
+                yield return 1;
+                SetAxis(Axis.RightX, 0);
+                SetAxis(Axis.RightY, 0);
+                yield return 1;
+            }
+            Assert.Equal(0f, boss.HP);
+            foreach (int f in Until(() => boss.hasDied || !boss.isActive, 600, "the boss to die")) yield return f;
+        }
+
+        [Fact]
+        public void EndlessHasOneLifeAndRepeatsItsBlocksUntilThePlayerDies()
+        {
+            Play(EndlessScript());
+        }
+
+        static IEnumerable<int> EndlessScript()
+        {
+            foreach (int f in StartGame(1, 0)) yield return f;
+            Assert.Equal(ToolSet.GameType.ENDLESS, ToolSet.GAMETYPE);
+            Assert.Equal(1, ToolSet.PARAM_LIVES);
+            SetField(ToolSet.LEVEL, "releaseTimer", (ToolSet.BLOCKSIZE + 1) * 500 * 10 + 1);
+            yield return 2;
+            Assert.True(Field<int>(ToolSet.LEVEL, "releaseTimer") < 1000);
+            Assert.True(ToolSet.LevelBlockCount > 0);
+            TheGame.Player.Die(false);
+            foreach (int f in Until(() => ToolSet.GAMEOVER, 60, "game over")) yield return f;
+        }
+
+        [Fact]
+        public void WallRunAndBossRushAreLockedInTrialAndPlayInTheFullGame()
+        {
+            Play(LockedModesScript());
+            Play(WallRunScript(), 90);
+            Play(BossRushScript(), 90);
+        }
+
+        static IEnumerable<int> LockedModesScript()
+        {
+            foreach (int f in ToMainMenu()) yield return f;
+            Menu menu = TheGame.Menu;
+            foreach (int f in Pick(0)) yield return f;
+            foreach (int f in Pick(2, false)) yield return f;
+            Assert.True(Field<bool>(menu, "trialModeTextShow"));
+            Assert.Null(ToolSet.gamer);
+            foreach (int f in Pick(3, false)) yield return f;
+            Assert.True(Field<bool>(menu, "trialModeTextShow"));
+            Assert.Equal(1, Field<int>(menu, "screenIndex"));
+            Assert.True(Guide.IsTrialMode);
+        }
+
+        static IEnumerable<int> WallRunScript()
+        {
+            foreach (int f in StartGame(2, 0, trial: false)) yield return f;
+            Assert.Equal(ToolSet.GameType.WALLRUN, ToolSet.GAMETYPE);
+            Assert.All(ToolSet.LEVEL.ORDERARRAY.Take(ToolSet.LevelBlockCount), p => Assert.Equal(0, p.X));
+            foreach (int f in MeetWalls(true, () => ToolSet.SCORE_ACTUAL > 0)) yield return f;
+            Assert.Equal(100UL, ToolSet.SCORE_ACTUAL);
+        }
+
+        static IEnumerable<int> BossRushScript()
+        {
+            foreach (int f in StartGame(3, 0, trial: false)) yield return f;
+            Assert.Equal(ToolSet.GameType.BOSSRUSH, ToolSet.GAMETYPE);
+            Assert.Equal(99, ToolSet.PARAM_LIVES);
+            Boss boss = ToolSet.LEVEL.boss;
+            Assert.True(boss.isActive);
+            foreach (int f in Until(() => ToolSet.TIME_DISPLAYER >= 1, 200, "the timer")) yield return f;
+            TheGame.Player.Die(false);
+            Assert.Equal(30UL, ToolSet.PENALTY_DISPLAYER);
+            Assert.Equal(99, ToolSet.PARAM_LIVES);
+            foreach (int f in Until(() => boss.beenIntroduced, 900, "the boss to begin")) yield return f;
+            boss.HP = 0;
+            foreach (int f in Until(() => ToolSet.STAGENUMBER == 1, 600, "the next boss")) yield return f;
+            Assert.Equal(1, boss.bossIndex);
+        }
+
+        [Fact]
+        public void TheFirstGameShowsTheTutorialStepByStepAndStartSkipsIt()
+        {
+            Play(TutorialScript());
+        }
+
+        static IEnumerable<int> TutorialScript()
+        {
+            foreach (int f in StartGame(0, 0, tutorial: true)) yield return f;
+            Assert.True(ToolSet.SHOWTUTORIAL);
+            foreach (int f in Until(() => ToolSet.TUTORIALINDEX == 1, 600, "the second hint")) yield return f;
+            foreach (int f in Press(Button.Start)) yield return f;
+            Assert.False(ToolSet.SHOWTUTORIAL);
+            Assert.Equal(ToolSet.GameState.Running, ToolSet.gameState);
+        }
+
+        [Fact]
+        public void PauseResumesRestartsChangesTheSongAndQuits()
+        {
+            Play(PauseScript());
+        }
+
+        static IEnumerable<int> PauseScript()
+        {
+            foreach (int f in StartGame(0, 0)) yield return f;
+            foreach (int f in Press(Button.Start)) yield return f;
+            Assert.Equal(ToolSet.GameState.Paused, ToolSet.gameState);
+            foreach (int f in Press(Button.B)) yield return f;
+            Assert.Equal(ToolSet.GameState.Running, ToolSet.gameState);
+            foreach (int f in Press(Button.Start)) yield return f;
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            List<int> songs = new List<int>();
+            for (int i = 0; i < 3; i++)
+            {
+                foreach (int f in Press(Button.A)) yield return f;
+                songs.Add(ToolSet.BGMINDEX);
+                Assert.Equal(ToolSet.BGMINDEX, SoundManager.bGmIndex);
+            }
+            Assert.All(songs, i => Assert.InRange(i, 0, 2)); // fewer songs in trial
+            Assert.Equal(3, songs.Distinct().Count());
+            foreach (int f in Press(Button.DPadUp)) yield return f;
+            ToolSet.SCORE_ACTUAL = 1000;
+            foreach (int f in Press(Button.A)) yield return f;
+            Assert.Equal(ToolSet.GameState.Running, ToolSet.gameState);
+            Assert.Equal(0UL, ToolSet.SCORE_ACTUAL);
+            foreach (int f in Press(Button.Start)) yield return f;
+            for (int i = 0; i < 3; i++)
+                foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.A)) yield return f;
+            Assert.Equal(ToolSet.GameState.Title, ToolSet.gameState);
+        }
+
+        [Fact]
+        public void GameOverRetriesTheLevelOrQuitsAndInTrialOffersThePurchase()
+        {
+            Play(GameOverScript());
+        }
+
+        static IEnumerable<int> GameOverScript()
+        {
+            foreach (int f in StartGame(0, 0)) yield return f;
+            foreach (int f in LoseTheLastLife()) yield return f;
+            foreach (int f in Press(Button.A)) yield return f;
+            Assert.False(ToolSet.GAMEOVER);
+            Assert.Equal(ToolSet.PARAM_MAXLIVES - 2, ToolSet.PARAM_LIVES);
+            Assert.Equal(ToolSet.GameState.Running, ToolSet.gameState);
+            foreach (int f in LoseTheLastLife()) yield return f;
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.A)) yield return f;
+            Assert.True(ToolSet.GAMEOVER);
+            Assert.True(Guide.IsTrialMode);
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.A)) yield return f;
+            Assert.False(ToolSet.GAMEOVER);
+            Assert.Equal(ToolSet.GameState.Title, ToolSet.gameState);
+        }
+
+        static IEnumerable<int> LoseTheLastLife()
+        {
+            foreach (int f in Until(() => TheGame.Player.isAlive, 300, "the player")) yield return f;
+            ToolSet.PARAM_LIVES = 1;
+            TheGame.Player.Die(false);
+            foreach (int f in Until(() => ToolSet.GAMEOVER, 60, "game over")) yield return f;
+            yield return 20;
+        }
+
+        [Fact]
+        public void AHighScoreTakesInitialsIsSavedAndShowsOnTheScoresScreen()
+        {
+            Play(HighScoreScript());
+        }
+
+        static IEnumerable<int> HighScoreScript()
+        {
+            foreach (int f in StartGame(0, 2, trial: false)) yield return f;
+            HighScoreTable table = TheGame.Menu.highScoreTable;
+            ToolSet.SCORE_ACTUAL = 60000000;
+            ToolSet.IN1 = ToolSet.IN2 = ToolSet.IN3 = 0;
+            foreach (int f in LoseTheLastLife()) yield return f;
+            Assert.True(table.inputMode);
+            foreach (int f in Press(Button.DPadUp)) yield return f;
+            foreach (int f in Press(Button.DPadRight)) yield return f;
+            foreach (int f in Press(Button.DPadUp)) yield return f;
+            foreach (int f in Press(Button.DPadUp)) yield return f;
+            foreach (int f in Press(Button.LeftShoulder)) yield return f;
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.RightShoulder)) yield return f;
+            foreach (int f in Press(Button.RightShoulder)) yield return f;
+            foreach (int f in Press(Button.RightShoulder)) yield return f;
+            Assert.False(table.inputMode);
+            yield return 2;
+            string saved = System.IO.File.ReadAllText(SaveFile);
+            Assert.Contains("<unsignedLong>60000000</unsignedLong>", saved);
+            Assert.Contains("<string>ACA</string>", saved);
+
+            ToolSet.DataLoaded = false;
+            foreach (int f in ToMainMenu(trial: false)) yield return f;
+            foreach (int f in Pick(1)) yield return f;
+            Assert.True(ToolSet.DataLoaded);
+            Assert.Equal("60000000", table.string_scoreArcade[2][0]);
+            foreach (int f in Press(Button.DPadRight)) yield return f;
+            Assert.Equal(1, table.displayModeIndex);
+            foreach (int f in Press(Button.DPadDown)) yield return f;
+            foreach (int f in Press(Button.DPadLeft)) yield return f;
+            Assert.Equal(1, table.displayDifficultyIndex);
+        }
+
+        [Fact]
+        public void InTrialScoresAreNotSavedAndPurchaseAsksToSignIn()
+        {
+            Play(TrialScoresScript());
+        }
+
+        static IEnumerable<int> TrialScoresScript()
+        {
+            foreach (int f in ToMainMenu()) yield return f;
+            HighScoreTable table = TheGame.Menu.highScoreTable;
+            foreach (int f in Pick(1)) yield return f;
+            Assert.True(table.displayToggle);
+            Assert.Equal(2, Field<int>(TheGame.Menu, "screenIndex"));
+            Assert.False(table.inputMode);
+            TheGame.Menu.Purchase();
+            Assert.Null(ToolSet.gamer);
+            Assert.True(Guide.IsTrialMode);
         }
 
         // ---- helpers: the way a player gets somewhere ----
@@ -197,6 +471,7 @@ namespace RainbowRunner.Tests
         {
             foreach (int f in ToMainMenu(trial)) yield return f;
             ToolSet.SHOWTUTORIAL = tutorial;
+            ToolSet.TUTORIALINDEX = 0;
             foreach (int f in Pick(0)) yield return f;
             foreach (int f in Pick(mode)) yield return f;
             foreach (int f in Pick(difficulty)) yield return f;
