@@ -111,6 +111,21 @@ namespace RainbowRunner.Tests
             driver.Value.setAxis(driver.Value.Pad, (int)axis, value);
         }
 
+        /// <summary>What the next frame drawn shows on the screen (the back buffer, once the game has drawn it).</summary>
+        public static IEnumerable<int> Screen(Color[] pixels)
+        {
+            driver.Value.Capture = pixels;
+            while (driver.Value.Capture != null)
+                yield return 1;
+        }
+
+        /// <summary>The game window's focus, as the platform reports it.</summary>
+        public static void SetActive(bool active)
+        {
+            object platform = Field<object>(Game, "Platform", typeof(Game));
+            platform.GetType().GetProperty("IsActive").SetValue(platform, active);
+        }
+
         /// <summary>Presses and releases a button, as a player taps it.</summary>
         public static IEnumerable<int> Press(Button button)
         {
@@ -165,10 +180,12 @@ namespace RainbowRunner.Tests
             Tuple<IEnumerator<int>, TaskCompletionSource<bool>> current;
             int wait;
             bool drawn;
+            public Color[] Capture;
 
             public Driver(Game game, ManualResetEventSlim ready) : base(game)
             {
                 this.ready = ready;
+                DrawOrder = int.MaxValue;
             }
 
             public override void Initialize()
@@ -189,6 +206,11 @@ namespace RainbowRunner.Tests
             public override void Draw(GameTime gameTime)
             {
                 drawn = true;
+                if (Capture != null)
+                {
+                    GraphicsDevice.GetBackBufferData(Capture);
+                    Capture = null;
+                }
             }
 
             public override void Update(GameTime gameTime)

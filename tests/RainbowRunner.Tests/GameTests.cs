@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Rainbow_Runner;
 using Xunit;
@@ -406,6 +408,68 @@ namespace RainbowRunner.Tests
             TheGame.Menu.Purchase();
             Assert.Null(ToolSet.gamer);
             Assert.True(Guide.IsTrialMode);
+        }
+
+        [Fact]
+        public void SongsAndEffectsPlayInTheirCategoriesAndMusicPausesWithoutFocus()
+        {
+            Play(SoundScript());
+        }
+
+        static IEnumerable<int> SoundScript()
+        {
+            foreach (int f in ToMainMenu()) yield return f;
+            AudioCategory music = Field<AudioCategory>(null, "musicCategory", typeof(SoundManager));
+            AudioCategory effects = Field<AudioCategory>(null, "effectsCategory", typeof(SoundManager));
+            ToolSet.musicVolume = 0.3f;
+            ToolSet.effectsVolume = 0.6f;
+            SetButton(Button.DPadDown, true);
+            yield return 2;
+            Assert.Equal(0.3f, Field<float[]>(music, "_volume")[0]);
+            Assert.Equal(0.6f, Field<float[]>(effects, "_volume")[0]);
+            Assert.Contains(Field<System.Collections.IEnumerable>(effects, "_sounds").Cast<object>(), sound => (bool)sound.GetType().GetProperty("Playing").GetValue(sound));
+            SetButton(Button.DPadDown, false);
+            Assert.True(SoundManager.bgm.IsPlaying);
+            SetActive(false);
+            yield return 3;
+            Assert.True(SoundManager.bgm.IsPaused);
+            SetActive(true);
+            yield return 3;
+            Assert.False(SoundManager.bgm.IsPaused);
+            SoundManager.CheckBGM(4);
+            Assert.True(SoundManager.bgm.IsPlaying);
+            Assert.Equal("bgm_whiteskies", SoundManager.bgm.Name);
+        }
+
+        [Fact]
+        public void TheEffectsTintEnemiesByColourAndTheScreenShakesAndTheGamepadRumbles()
+        {
+            Play(LookScript(), 90);
+        }
+
+        static readonly Color[] tints = { Color.White, new Color(153, 255, 255), new Color(255, 255, 153), new Color(255, 153, 178), new Color(153, 255, 178) };
+
+        static IEnumerable<int> LookScript()
+        {
+            foreach (int f in StartGame(0, 0)) yield return f;
+            Enemy wall = null;
+            foreach (int f in Until(() => (wall = ToolSet.LEVEL.enemyList.FirstOrDefault(e => e.isActive && e.TypeIndex == 0 && e.bounds.X < 1100)) != null, 1200, "a wall")) yield return f;
+            Color[] screen = new Color[1280 * 720];
+            foreach (int f in Screen(screen)) yield return f;
+            Point inside = new Point(wall.bounds.X + 10, wall.bounds.Y + 100);
+            Color seen = screen[inside.Y * 1280 + inside.X];
+            Color tint = tints[wall.colorIndex];
+            Assert.True(Math.Abs(seen.R - tint.R) < 8 && Math.Abs(seen.G - tint.G) < 8 && Math.Abs(seen.B - tint.B) < 8,
+                "colour " + wall.colorIndex + " drawn as " + seen);
+
+            ToolSet.ShakeScreen();
+            yield return 2;
+            Assert.NotEqual(Microsoft.Xna.Framework.Vector2.Zero, ToolSet.shakeVector + new Microsoft.Xna.Framework.Vector2(ToolSet.shakePower, 0));
+            Assert.True(ToolSet.vibrationPower > 0);
+            ToolSet.OPTION_SHAKING = false;
+            ToolSet.ShakeScreen();
+            yield return 2;
+            Assert.Equal(Microsoft.Xna.Framework.Vector2.Zero, ToolSet.shakeVector);
         }
 
         // ---- helpers: the way a player gets somewhere ----
