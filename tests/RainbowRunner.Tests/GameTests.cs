@@ -500,6 +500,16 @@ namespace RainbowRunner.Tests
                 foreach (int f in PressStartScript()) yield return f;
                 yield break;
             }
+            Quit();
+            yield return 2;
+            foreach (int f in Press(Button.A)) yield return f;
+            foreach (int f in Until(() => Field<bool>(menu, "canSelect"), 900, "the main menu")) yield return f;
+        }
+
+        /// <summary>Leaves any game for the title, as quitting from the pause or game over menu does.</summary>
+        static void Quit()
+        {
+            Menu menu = TheGame.Menu;
             ToolSet.GAMEOVER = false;
             ToolSet.GAMEBEATEN = false;
             ToolSet.SCORE_ACTUAL = 0;
@@ -514,9 +524,6 @@ namespace RainbowRunner.Tests
             ToolSet.LEVEL.ResetAll(0);
             menu.Reset();
             ToolSet.gameState = ToolSet.GameState.Title;
-            yield return 2;
-            foreach (int f in Press(Button.A)) yield return f;
-            foreach (int f in Until(() => Field<bool>(menu, "canSelect"), 900, "the main menu")) yield return f;
         }
 
         /// <summary>Moves the pointer to a menu entry and picks it.</summary>
