@@ -457,10 +457,17 @@ namespace RainbowRunner.Tests
             Color[] screen = new Color[1280 * 720];
             foreach (int f in Screen(screen)) yield return f;
             Point inside = new Point(wall.bounds.X + 10, wall.bounds.Y + 100);
-            Color seen = screen[inside.Y * 1280 + inside.X];
-            Color tint = tints[wall.colorIndex];
-            Assert.True(Math.Abs(seen.R - tint.R) < 8 && Math.Abs(seen.G - tint.G) < 8 && Math.Abs(seen.B - tint.B) < 8,
-                "colour " + wall.colorIndex + " drawn as " + seen);
+            AssertNear(tints[wall.colorIndex], screen[inside.Y * 1280 + inside.X]);
+
+            SpecialAttack wave = new SpecialAttack(SpecialAttack.SPATTACKTYPE.BulletWave) { attackSwitch = true };
+            wave.Activate(1);
+            ToolSet.SkullWallTransparency = 1;
+            ToolSet.SkullWallDamaging = true;
+            yield return 2;
+            foreach (int f in Screen(screen)) yield return f;
+            wave.Deactivate();
+            Point outside = wave.bounds.Left > 40 ? new Point(10, 700) : new Point(1270, 10);
+            AssertNear(new Color(255, 77, 77), screen[outside.Y * 1280 + outside.X]);
 
             ToolSet.ShakeScreen();
             yield return 2;
@@ -472,6 +479,12 @@ namespace RainbowRunner.Tests
             Assert.Equal(Microsoft.Xna.Framework.Vector2.Zero, ToolSet.shakeVector);
         }
 
+        static void AssertNear(Color expected, Color seen)
+        {
+            Assert.True(Math.Abs(seen.R - expected.R) < 8 && Math.Abs(seen.G - expected.G) < 8 && Math.Abs(seen.B - expected.B) < 8,
+                "expected " + expected + ", drawn " + seen);
+        }
+
         // ---- helpers: the way a player gets somewhere ----
 
         static IEnumerable<int> PressStartScript()
@@ -479,8 +492,11 @@ namespace RainbowRunner.Tests
             Menu menu = TheGame.Menu;
             foreach (int f in Until(() => Field<bool>(menu, "pressStartDraw") && Field<int>(menu, "pressStartDelay") == 0, 900, "press start")) yield return f;
             Assert.False(Field<bool>(menu, "gameBegun"));
+            Assert.True(Field<bool>(menu, "logoShown"));
+            Assert.Equal(new Rectangle(0, 0, 1280, 720), ToolSet.viewBounds);
             foreach (int f in Press(Button.Start)) yield return f;
             Assert.True(Field<bool>(menu, "gameBegun"));
+            Assert.True(ToolSet.shakeTimer > 0);
             Assert.Equal(0, SoundManager.bGmIndex);
             Assert.True(SoundManager.bgm.IsPlaying);
             foreach (int f in Until(() => Field<bool>(menu, "canSelect"), 900, "the main menu")) yield return f;
