@@ -57,10 +57,11 @@ namespace ContentTools
             w.Write(0); w.Write(0); w.Write(0);                          // curves, DSP presets and parameters
             for (int i = 0; i < categoryNames.Length; i++)
             {
-                w.Write((byte)0xff);                                     // no instance limit
-                w.Write((ushort)0); w.Write((ushort)0); w.Write((byte)0); w.Write((ushort)0);
+                bool music = categoryNames[i] == "Music";                // one song: a new one replaces the oldest
+                w.Write((byte)(music ? 1 : 0xff));                       // instance limit, none for Default
+                w.Write((ushort)0); w.Write((ushort)0); w.Write((byte)(music ? 2 << 3 : 0)); w.Write((ushort)0);
                 w.Write(ZeroDecibels);
-                w.Write((byte)(categoryNames[i] == "Music" ? 3 : 2));   // public, background music
+                w.Write((byte)(music ? 3 : 2));                          // public, background music
             }
             foreach (string name in categoryNames)
             {

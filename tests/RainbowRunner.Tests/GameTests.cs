@@ -298,9 +298,12 @@ namespace RainbowRunner.Tests
             List<int> songs = new List<int>();
             for (int i = 0; i < 3; i++)
             {
+                Cue before = SoundManager.bgm;
                 foreach (int f in Press(Button.A)) yield return f;
                 songs.Add(ToolSet.BGMINDEX);
                 Assert.Equal(ToolSet.BGMINDEX, SoundManager.bGmIndex);
+                Assert.False(before.IsPlaying); // the Music category holds one song
+                Assert.True(SoundManager.bgm.IsPlaying);
             }
             Assert.All(songs, i => Assert.InRange(i, 0, 2)); // fewer songs in trial
             Assert.Equal(3, songs.Distinct().Count());
