@@ -392,6 +392,14 @@ namespace RainbowRunner.Tests
             foreach (int f in Press(Button.DPadDown)) yield return f;
             foreach (int f in Press(Button.DPadLeft)) yield return f;
             Assert.Equal(1, table.displayDifficultyIndex);
+
+            System.IO.File.WriteAllText(SaveFile, "not a save"); // a corrupt save is not loaded, and the game goes on
+            ToolSet.DataLoaded = false;
+            foreach (int f in ToMainMenu(trial: false)) yield return f;
+            foreach (int f in Pick(1)) yield return f;
+            Assert.False(ToolSet.DataLoaded);
+            Assert.Equal("60000000", table.string_scoreArcade[2][0]);
+            System.IO.File.Delete(SaveFile);
         }
 
         [Fact]

@@ -379,16 +379,20 @@ namespace Rainbow_Runner
 
             // Create the file
             Stream stream = container.CreateFile(filename);
+            try
+            {
+                // Use Xml Seriailizer to serialize to the stream
+                XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
+                serializer.Serialize(stream, data);
+            }
+            finally
+            {
+                // Close the stream
+                stream.Close();
 
-            // Use Xml Seriailizer to serialize to the stream
-            XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
-            serializer.Serialize(stream, data);
-
-            // Close the stream
-            stream.Close();
-
-            // Dispose the container, for safety
-            container.Dispose();
+                // Dispose the container, for safety
+                container.Dispose();
+            }
         }
 
         public void DoLoadGame(StorageDevice device)
@@ -417,14 +421,25 @@ namespace Rainbow_Runner
             // Create an XmlSerializer to handle the HighScoreData
             XmlSerializer serializer = new XmlSerializer(typeof(HighScoreData));
 
-            // Deserialize the HighScoreData
-            HighScoreData data = (HighScoreData)serializer.Deserialize(stream);
+            HighScoreData data;
+            try
+            {
+                // Deserialize the HighScoreData
+                data = (HighScoreData)serializer.Deserialize(stream);
+            }
+            catch (InvalidOperationException)
+            {
+                // A corrupt save is not loaded: the scores and options stay as they are
+                return;
+            }
+            finally
+            {
+                // Close the file
+                stream.Close();
 
-            // Close the file
-            stream.Close();
-
-            // Dispose the container
-            container.Dispose();
+                // Dispose the container
+                container.Dispose();
+            }
 
             SetLoadedData(data);
         }
