@@ -502,7 +502,7 @@ namespace Rainbow_Runner
                 if (displayIterationTimer > 9)
                 { displayIterationTimer = 0; }
 
-                if ((ToolSet.gps.ThumbSticks.Left.Y < -0.5f && ToolSet.pgps.ThumbSticks.Left.Y >= -0.5f)
+                if ((ToolSet.gps.ThumbSticks.Left.Y > 0.5f && ToolSet.pgps.ThumbSticks.Left.Y <= 0.5f)
                     || (ToolSet.gps.IsButtonDown(Buttons.DPadUp) && ToolSet.pgps.IsButtonUp(Buttons.DPadUp)))
                 {
                     SoundManager.Play((int)ToolSet.SoundEffect.SELECT);
@@ -542,7 +542,7 @@ namespace Rainbow_Runner
                     ConvertLetters();
                 }
 
-                if ((ToolSet.gps.ThumbSticks.Left.Y > 0.5f && ToolSet.pgps.ThumbSticks.Left.Y <= 0.5f)
+                if ((ToolSet.gps.ThumbSticks.Left.Y < -0.5f && ToolSet.pgps.ThumbSticks.Left.Y >= -0.5f)
                     || (ToolSet.gps.IsButtonDown(Buttons.DPadDown) && ToolSet.pgps.IsButtonUp(Buttons.DPadDown)))
                 {
                     SoundManager.Play((int)ToolSet.SoundEffect.SELECT);
@@ -582,7 +582,7 @@ namespace Rainbow_Runner
                     ConvertLetters();
                 }
 
-                if (ToolSet.gps.IsButtonDown(Buttons.DPadUp) || ToolSet.gps.ThumbSticks.Left.Y < -0.5f)
+                if (ToolSet.gps.IsButtonDown(Buttons.DPadUp) || ToolSet.gps.ThumbSticks.Left.Y > 0.5f)
                 {
                     holdTimer++;
                     if (holdTimer > 30 && holdTimer%3==0)
@@ -624,7 +624,7 @@ namespace Rainbow_Runner
                         ConvertLetters();
                     }
                 }
-                if (ToolSet.gps.IsButtonDown(Buttons.DPadDown) || ToolSet.gps.ThumbSticks.Left.Y > 0.5f)
+                if (ToolSet.gps.IsButtonDown(Buttons.DPadDown) || ToolSet.gps.ThumbSticks.Left.Y < -0.5f)
                 {
                     holdTimer++;
                     if (holdTimer > 30 && holdTimer % 3 == 0)
