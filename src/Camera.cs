@@ -39,7 +39,7 @@ namespace Rainbow_Runner
                camPosition.X -= speed;
            }
            
-           else if (camPosition.X > pos.X && camPosition.X < pos.X + 2 * speed)
+           else if (camPosition.X > pos.X && camPosition.X <= pos.X + 2 * speed)
            {
                camPosition.X = pos.X;
            }
@@ -48,7 +48,7 @@ namespace Rainbow_Runner
                camPosition.X += speed;
            }
            
-           else if (camPosition.X < pos.X && camPosition.X > pos.X - 2 * speed)
+           else if (camPosition.X < pos.X && camPosition.X >= pos.X - 2 * speed)
            {
                camPosition.X = pos.X;
            }
@@ -57,7 +57,7 @@ namespace Rainbow_Runner
                camPosition.Y -= speed;
            }
            
-           else if (camPosition.Y > pos.Y && camPosition.Y < pos.Y + 2 * speed)
+           else if (camPosition.Y > pos.Y && camPosition.Y <= pos.Y + 2 * speed)
            {
                camPosition.Y = pos.Y;
            }
@@ -66,7 +66,7 @@ namespace Rainbow_Runner
                camPosition.Y += speed;
            }
            
-           else if (camPosition.Y < pos.Y && camPosition.Y > pos.Y - 2 * speed)
+           else if (camPosition.Y < pos.Y && camPosition.Y >= pos.Y - 2 * speed)
            {
                camPosition.Y = pos.Y;
            }
