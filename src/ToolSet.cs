@@ -352,7 +352,7 @@ namespace Rainbow_Runner
 
             healthBoxPosition = new Vector2(titleSafeArea.Right - 404, titleSafeArea.Bottom - 66);
             healthTextPosition = new Vector2(titleSafeArea.Right - 384, titleSafeArea.Bottom - 76);
-            healthBarPosition = new Vector2(titleSafeArea.Right - 404, titleSafeArea.Bottom + 79);
+            healthBarPosition = new Vector2(titleSafeArea.Right - 404, titleSafeArea.Bottom - 66);
 
             expBoxPosition = new Vector2(titleSafeArea.Left + 34, titleSafeArea.Top + 58);
             expBarPosition = new Vector2(titleSafeArea.Left + 34, titleSafeArea.Top + 60);
