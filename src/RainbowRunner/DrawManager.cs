@@ -656,8 +656,8 @@ namespace Rainbow_Runner
             {
                 spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullNone);
 
-                effect_objectWhite.CurrentTechnique.Passes[0].Apply();
                 effect_objectWhite.Parameters[0].SetValue(ToolSet.colorWhite);
+                effect_objectWhite.CurrentTechnique.Passes[0].Apply();
                 ToolSet.LEVEL.DrawWhite(gameTime, spriteBatch);
                 player.DrawWeapon(spriteBatch);
                 titleMenu.DrawHighScores(spriteBatch);
@@ -667,8 +667,8 @@ namespace Rainbow_Runner
             {
                 spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullNone);
 
-                effect_rainbowTextColor.CurrentTechnique.Passes[0].Apply();
                 effect_rainbowTextColor.Parameters[0].SetValue(ToolSet.colorWhite);
+                effect_rainbowTextColor.CurrentTechnique.Passes[0].Apply();
                 titleMenu.Draw(gameTime, spriteBatch);
                 titleMenu.DrawHighScores(spriteBatch);
                 spriteBatch.End();
@@ -696,11 +696,11 @@ namespace Rainbow_Runner
 
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
-            effect_screenColor.CurrentTechnique.Passes[0].Apply();
-            GraphicsDevice.Textures[1] = rainbowTexture;
-
             effect_screenColor.Parameters[1].SetValue(rainbowPosition);
             effect_screenColor.Parameters[2].SetValue(rainbowDimensions);
+
+            effect_screenColor.CurrentTechnique.Passes[0].Apply();
+            GraphicsDevice.Textures[1] = rainbowTexture;
             spriteBatch.Draw(ShaderRenderTarget, Vector2.Zero, new Color(0, 0, 0, 0));
 
             spriteBatch.End();
@@ -708,20 +708,20 @@ namespace Rainbow_Runner
             if (ToolSet.gameState != ToolSet.GameState.Title)
             {
                 spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullNone);
-                effect_objectBlue.CurrentTechnique.Passes[0].Apply();
                 effect_objectBlue.Parameters[0].SetValue(ToolSet.colorBlue);
+                effect_objectBlue.CurrentTechnique.Passes[0].Apply();
                 ToolSet.LEVEL.DrawBlue(gameTime, spriteBatch);
 
-                effect_objectYellow.CurrentTechnique.Passes[0].Apply();
                 effect_objectYellow.Parameters[0].SetValue(ToolSet.colorYellow);
+                effect_objectYellow.CurrentTechnique.Passes[0].Apply();
                 ToolSet.LEVEL.DrawYellow(gameTime, spriteBatch);
 
-                effect_objectRed.CurrentTechnique.Passes[0].Apply();
                 effect_objectRed.Parameters[0].SetValue(ToolSet.colorRed);
+                effect_objectRed.CurrentTechnique.Passes[0].Apply();
                 ToolSet.LEVEL.DrawRed(gameTime, spriteBatch);
 
-                effect_objectGreen.CurrentTechnique.Passes[0].Apply();
                 effect_objectGreen.Parameters[0].SetValue(ToolSet.colorGreen);
+                effect_objectGreen.CurrentTechnique.Passes[0].Apply();
                 ToolSet.LEVEL.DrawGreen(gameTime, spriteBatch);
                 spriteBatch.End();
             }
@@ -761,9 +761,9 @@ namespace Rainbow_Runner
             {
                 spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, SamplerState.PointWrap, DepthStencilState.None, RasterizerState.CullNone);
 
-                effect_playerColor.CurrentTechnique.Passes[0].Apply();
                 effect_playerColor.Parameters[0].SetValue(player.drawWhite);
                 effect_playerColor.Parameters[1].SetValue(player.colorDisplay);
+                effect_playerColor.CurrentTechnique.Passes[0].Apply();
                 player.Draw(spriteBatch);
 
                 spriteBatch.End();
@@ -795,11 +795,11 @@ namespace Rainbow_Runner
                     GraphicsDevice.SetRenderTarget(null);
 
                     spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
-                    effect_paused.CurrentTechnique.Passes[0].Apply();
-                    GraphicsDevice.Textures[1] = pauseTexture;
-
                     effect_paused.Parameters[1].SetValue(player.colorIndex);
                     effect_paused.Parameters[2].SetValue(wave);
+
+                    effect_paused.CurrentTechnique.Passes[0].Apply();
+                    GraphicsDevice.Textures[1] = pauseTexture;
 
                     spriteBatch.Draw(PauseRenderTarget, Vector2.Zero, new Color(0, 0, 0, 0));
 
