@@ -329,6 +329,7 @@ namespace Rainbow_Runner
                         || (ToolSet.gps.IsButtonDown(button_Jump7) && ToolSet.pgps.IsButtonUp(button_Jump7)))))
                     {//if the player has pressed the jump button
                         if(!ToolSet.GAMEOVER && isAlive)
+                        {
                         SoundManager.Play(6);
                             actionIndex = ActionIndex.Jumping;//set the jumping state
                         position.Y += jumpStrength / 2;//start the player in the air
@@ -336,6 +337,7 @@ namespace Rainbow_Runner
                         jumpSprite.stopPlaying();
                         sprite = jumpSprite;
                         jumpSprite.startPlaying();
+                        }
                     }
                     if (actionIndex == ActionIndex.Running)//if the player is running
                         sprite.startPlaying();//start the sprite
