@@ -142,6 +142,8 @@ namespace Rainbow_Runner
             beenReleased = false;
             isActive = false;
             position = ToolSet.holdPosition;
+            gravity = 0;
+            moveDirectionToggle = false;
 
             switch (enemyType)
             {
