@@ -304,7 +304,7 @@ namespace Rainbow_Runner
                                             shootFrequency = 180;
                                             shootDelay = 4000;
                                             shootCount = 29;
-                                            shotCount = 2;
+                                            shotCount = 3;
                                             actionFrequency = 100;
                                             actionDelay = 3300;
                                             actionCount = 5;
@@ -319,7 +319,7 @@ namespace Rainbow_Runner
                                             shootFrequency = 180;
                                             shootDelay = 4000;
                                             shootCount = 29;
-                                            shotCount = 2;
+                                            shotCount = 3;
                                             actionFrequency = 100;
                                             actionDelay = 3000;
                                             actionCount = 5;
@@ -2350,7 +2350,7 @@ namespace Rainbow_Runner
 
             ToolSet.ShakeScreen();
 
-            if (deathTimer % 2 == 0)
+            if (deathTimer / 16 % 2 == 0) // every other 16 ms frame
             {
                 position = returnPosition;
             }
