@@ -3,7 +3,6 @@ namespace Rainbow_Runner
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.GamerServices;
-    using System.Runtime.CompilerServices;
 
     internal class Level
     {
@@ -137,19 +136,19 @@ namespace Rainbow_Runner
                 }
             }
             this.bgList[1].Draw(spriteBatch);
-            foreach (ParticleSystem system2 in ToolSet.ParticleEmitterArray)
+            foreach (ParticleSystem system in ToolSet.ParticleEmitterArray)
             {
-                if ((system2 != null) && (system2.layer == 1))
+                if ((system != null) && (system.layer == 1))
                 {
-                    system2.Draw(spriteBatch, gameTime);
+                    system.Draw(spriteBatch, gameTime);
                 }
             }
             this.bgList[2].Draw(spriteBatch);
-            foreach (ParticleSystem system3 in ToolSet.ParticleEmitterArray)
+            foreach (ParticleSystem system in ToolSet.ParticleEmitterArray)
             {
-                if ((system3 != null) && (system3.layer == 2))
+                if ((system != null) && (system.layer == 2))
                 {
-                    system3.Draw(spriteBatch, gameTime);
+                    system.Draw(spriteBatch, gameTime);
                 }
             }
         }
@@ -203,89 +202,89 @@ namespace Rainbow_Runner
         {
             if (ToolSet.SHOWTUTORIAL && (ToolSet.gameState == ToolSet.GameState.Running))
             {
-                spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(0, ToolSet.viewBounds.Bottom - 300, 0x500, 200), this.color_g1);
+                spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(0, ToolSet.viewBounds.Bottom - 300, 1280, 200), this.color_g1);
                 spriteBatch.DrawString(ToolSet.spriteFontSmall2, "press start to skip", ToolSet.scorePosition, this.color_g2);
                 switch (ToolSet.TUTORIALINDEX)
                 {
                     case 0:
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "move with the", new Vector2((float) (ToolSet.titleSafeArea.Right - 750), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "move with the", new Vector2(ToolSet.titleSafeArea.Right - 750, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                         if (ToolSet.OPTION_SOUTHPAW)
                         {
-                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[right stick]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g4);
+                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[right stick]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 215), this.color_g4);
                             break;
                         }
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[left stick]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g4);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[left stick]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 215), this.color_g4);
                         break;
 
                     case 1:
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "hold the", new Vector2((float) (ToolSet.titleSafeArea.Right - 700), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "hold the", new Vector2(ToolSet.titleSafeArea.Right - 700, ToolSet.viewBounds.Bottom - 240), this.color_g2);
                         if (ToolSet.OPTION_SOUTHPAW)
                         {
-                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[left stick]", new Vector2((float) (ToolSet.titleSafeArea.Right - 0x1c7), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g4);
+                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[left stick]", new Vector2(ToolSet.titleSafeArea.Right - 455, ToolSet.viewBounds.Bottom - 240), this.color_g4);
                         }
                         else
                         {
-                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[right stick]", new Vector2((float) (ToolSet.titleSafeArea.Right - 0x1c7), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g4);
+                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[right stick]", new Vector2(ToolSet.titleSafeArea.Right - 455, ToolSet.viewBounds.Bottom - 240), this.color_g4);
                         }
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "in any direction to shoot", new Vector2((float) (ToolSet.titleSafeArea.Right - 700), (float) (ToolSet.viewBounds.Bottom - 190)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "in any direction to shoot", new Vector2(ToolSet.titleSafeArea.Right - 700, ToolSet.viewBounds.Bottom - 190), this.color_g2);
                         break;
 
                     case 2:
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "press", new Vector2((float) (ToolSet.titleSafeArea.Right - 700), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "press", new Vector2(ToolSet.titleSafeArea.Right - 700, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                         switch (ToolSet.OPTION_CONTROLTYPE)
                         {
                             case 1:
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[A]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 180)), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[X]", new Vector2((float) (ToolSet.titleSafeArea.Right - 520), (float) (ToolSet.viewBounds.Bottom - 215)), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[Y]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 250)), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[B]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 215)), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2((float) (ToolSet.titleSafeArea.Right - 280), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g2);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2((float) (ToolSet.titleSafeArea.Right - 200), (float) (ToolSet.viewBounds.Bottom - 190)), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[A]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 180), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[X]", new Vector2(ToolSet.titleSafeArea.Right - 520, ToolSet.viewBounds.Bottom - 215), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[Y]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 250), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[B]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 215), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2(ToolSet.titleSafeArea.Right - 280, ToolSet.viewBounds.Bottom - 240), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2(ToolSet.titleSafeArea.Right - 200, ToolSet.viewBounds.Bottom - 190), this.color_g2);
                                 break;
 
                             case 2:
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LT]", new Vector2((float) (ToolSet.titleSafeArea.Right - 510), (float) (ToolSet.viewBounds.Bottom - 0xf5)), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LB]", new Vector2((float) (ToolSet.titleSafeArea.Right - 530), (float) (ToolSet.viewBounds.Bottom - 0xb9)), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RT]", new Vector2((float) (ToolSet.titleSafeArea.Right - 400), (float) (ToolSet.viewBounds.Bottom - 0xf5)), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RB]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 0xb9)), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2((float) (ToolSet.titleSafeArea.Right - 260), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g2);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2((float) (ToolSet.titleSafeArea.Right - 180), (float) (ToolSet.viewBounds.Bottom - 190)), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LT]", new Vector2(ToolSet.titleSafeArea.Right - 510, ToolSet.viewBounds.Bottom - 245), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LB]", new Vector2(ToolSet.titleSafeArea.Right - 530, ToolSet.viewBounds.Bottom - 185), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RT]", new Vector2(ToolSet.titleSafeArea.Right - 400, ToolSet.viewBounds.Bottom - 245), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RB]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 185), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2(ToolSet.titleSafeArea.Right - 260, ToolSet.viewBounds.Bottom - 240), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2(ToolSet.titleSafeArea.Right - 180, ToolSet.viewBounds.Bottom - 190), this.color_g2);
                                 break;
 
                             case 3:
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[D]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 180)), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[L]", new Vector2((float) (ToolSet.titleSafeArea.Right - 520), (float) (ToolSet.viewBounds.Bottom - 215)), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[U]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 250)), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[R]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 215)), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2((float) (ToolSet.titleSafeArea.Right - 280), (float) (ToolSet.viewBounds.Bottom - 240)), this.color_g2);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2((float) (ToolSet.titleSafeArea.Right - 200), (float) (ToolSet.viewBounds.Bottom - 190)), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[D]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 180), new Color((2f * ToolSet.colorGreen.X), (2f * ToolSet.colorGreen.Y), (2f * ToolSet.colorGreen.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[L]", new Vector2(ToolSet.titleSafeArea.Right - 520, ToolSet.viewBounds.Bottom - 215), new Color((2f * ToolSet.colorBlue.X), (2f * ToolSet.colorBlue.Y), (2f * ToolSet.colorBlue.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[U]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 250), new Color((2f * ToolSet.colorYellow.X), (2f * ToolSet.colorYellow.Y), (2f * ToolSet.colorYellow.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[R]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 215), new Color((2f * ToolSet.colorRed.X), (2f * ToolSet.colorRed.Y), (2f * ToolSet.colorRed.Z), 1.2f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to change", new Vector2(ToolSet.titleSafeArea.Right - 280, ToolSet.viewBounds.Bottom - 240), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "color", new Vector2(ToolSet.titleSafeArea.Right - 200, ToolSet.viewBounds.Bottom - 190), this.color_g2);
                                 break;
                         }
                         break;
 
                     case 3:
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "match colors to survive", new Vector2((float) (ToolSet.titleSafeArea.Right - 700), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "match colors to survive", new Vector2(ToolSet.titleSafeArea.Right - 700, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                         break;
 
                     case 4:
-                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "press", new Vector2((float) (ToolSet.titleSafeArea.Right - 700), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                        spriteBatch.DrawString(ToolSet.spriteFontSmall2, "press", new Vector2(ToolSet.titleSafeArea.Right - 700, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                         switch (ToolSet.OPTION_CONTROLTYPE)
                         {
                             case 1:
                             case 3:
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LT]", new Vector2((float) (ToolSet.titleSafeArea.Right - 510), (float) (ToolSet.viewBounds.Bottom - 0xf5)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LB]", new Vector2((float) (ToolSet.titleSafeArea.Right - 530), (float) (ToolSet.viewBounds.Bottom - 0xb9)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RT]", new Vector2((float) (ToolSet.titleSafeArea.Right - 400), (float) (ToolSet.viewBounds.Bottom - 0xf5)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RB]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 0xb9)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to jump", new Vector2((float) (ToolSet.titleSafeArea.Right - 260), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LT]", new Vector2(ToolSet.titleSafeArea.Right - 510, ToolSet.viewBounds.Bottom - 245), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[LB]", new Vector2(ToolSet.titleSafeArea.Right - 530, ToolSet.viewBounds.Bottom - 185), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RT]", new Vector2(ToolSet.titleSafeArea.Right - 400, ToolSet.viewBounds.Bottom - 245), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[RB]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 185), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to jump", new Vector2(ToolSet.titleSafeArea.Right - 260, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                                 break;
 
                             case 2:
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[A]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 180)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[X]", new Vector2((float) (ToolSet.titleSafeArea.Right - 520), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[Y]", new Vector2((float) (ToolSet.titleSafeArea.Right - 450), (float) (ToolSet.viewBounds.Bottom - 250)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[B]", new Vector2((float) (ToolSet.titleSafeArea.Right - 380), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g4);
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to jump", new Vector2((float) (ToolSet.titleSafeArea.Right - 280), (float) (ToolSet.viewBounds.Bottom - 215)), this.color_g2);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[A]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 180), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[X]", new Vector2(ToolSet.titleSafeArea.Right - 520, ToolSet.viewBounds.Bottom - 215), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[Y]", new Vector2(ToolSet.titleSafeArea.Right - 450, ToolSet.viewBounds.Bottom - 250), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "[B]", new Vector2(ToolSet.titleSafeArea.Right - 380, ToolSet.viewBounds.Bottom - 215), this.color_g4);
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "to jump", new Vector2(ToolSet.titleSafeArea.Right - 280, ToolSet.viewBounds.Bottom - 215), this.color_g2);
                                 break;
                         }
                         break;
@@ -306,7 +305,7 @@ namespace Rainbow_Runner
                 else
                 {
                     spriteBatch.DrawString(ToolSet.spriteFontSmall2, ToolSet.TIMER_STRING, ToolSet.scorePosition, this.color_g2);
-                    if (ToolSet.PENALTY_DISPLAYER > 0L)
+                    if (ToolSet.PENALTY_DISPLAYER > 0)
                     {
                         spriteBatch.DrawString(ToolSet.spriteFontSmall2, ToolSet.PENALTY_STRING, ToolSet.scoreAddPosition, this.color_g2);
                     }
@@ -337,20 +336,20 @@ namespace Rainbow_Runner
                         {
                             if (ToolSet.PARAM_LEVEL == 3)
                             {
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO MAX", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, (float) (((float) ToolSet.ShowLevelTimer) / 128f)) * (((float) ToolSet.ShowLevelTimer) / 128f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO MAX", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, ToolSet.ShowLevelTimer / 128f) * (ToolSet.ShowLevelTimer / 128f));
                             }
                             else
                             {
-                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO UP", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, (float) (((float) ToolSet.ShowLevelTimer) / 128f)) * (((float) ToolSet.ShowLevelTimer) / 128f));
+                                spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO UP", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, ToolSet.ShowLevelTimer / 128f) * (ToolSet.ShowLevelTimer / 128f));
                             }
                         }
                         if (ToolSet.ShowLevelDown)
                         {
-                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO DOWN", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, (float) (((float) ToolSet.ShowLevelTimer) / 128f)) * (((float) ToolSet.ShowLevelTimer) / 128f));
+                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "COMBO DOWN", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, ToolSet.ShowLevelTimer / 128f) * (ToolSet.ShowLevelTimer / 128f));
                         }
                         if (ToolSet.ShowLifeUp)
                         {
-                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "LIFE UP", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, (float) (((float) ToolSet.ShowLevelTimer) / 128f)) * (((float) ToolSet.ShowLevelTimer) / 128f));
+                            spriteBatch.DrawString(ToolSet.spriteFontSmall2, "LIFE UP", ToolSet.levelUpTextPosition, new Color(0.65f, 0.65f, 0.65f, ToolSet.ShowLevelTimer / 128f) * (ToolSet.ShowLevelTimer / 128f));
                         }
                     }
                     else
@@ -362,11 +361,11 @@ namespace Rainbow_Runner
                     }
                     for (int i = 0; i < ToolSet.PARAM_MAXLIVES; i++)
                     {
-                        spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(((int) ToolSet.lifeDisplayPosition.X) + (0x12 * i), (int) ToolSet.lifeDisplayPosition.Y, (int) ToolSet.lifeBoxDimensions.X, (int) ToolSet.lifeBoxDimensions.Y), this.color_g1);
+                        spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(((int) ToolSet.lifeDisplayPosition.X) + (18 * i), (int) ToolSet.lifeDisplayPosition.Y, (int) ToolSet.lifeBoxDimensions.X, (int) ToolSet.lifeBoxDimensions.Y), this.color_g1);
                     }
                     for (int j = 0; j < ToolSet.PARAM_LIVES; j++)
                     {
-                        spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(((int) ToolSet.lifeDisplayPosition.X) + (0x12 * j), (int) ToolSet.lifeDisplayPosition.Y, (int) ToolSet.lifeBoxDimensions.X, (int) ToolSet.lifeBoxDimensions.Y), this.color_g3);
+                        spriteBatch.Draw(ToolSet.healthBarTexture, new Rectangle(((int) ToolSet.lifeDisplayPosition.X) + (18 * j), (int) ToolSet.lifeDisplayPosition.Y, (int) ToolSet.lifeBoxDimensions.X, (int) ToolSet.lifeBoxDimensions.Y), this.color_g3);
                     }
                 }
             }
@@ -383,7 +382,7 @@ namespace Rainbow_Runner
             }
             for (int j = 0; j < this.enemyList.Length; j++)
             {
-                if (this.enemyList[j].colorIndex == 0x29a)
+                if (this.enemyList[j].colorIndex == (int)ToolSet.Color.Rainbow)
                 {
                     this.enemyList[j].Draw(gameTime, spriteBatch);
                 }
@@ -487,8 +486,8 @@ namespace Rainbow_Runner
             this.healthBox = new Rectangle((int) ToolSet.healthBoxPosition.X, (int) ToolSet.healthBoxPosition.Y, (int) ToolSet.healthBoxDimensions.X, (int) ToolSet.healthBoxDimensions.Y);
             this.expBox = new Rectangle((int) ToolSet.expBoxPosition.X, (int) ToolSet.expBoxPosition.Y, (int) ToolSet.expBoxDimensions.X, (int) ToolSet.expBoxDimensions.Y);
             this.expCounterBox0 = new Rectangle((int) ToolSet.expCounterPosition.X, (int) ToolSet.expCounterPosition.Y, (int) ToolSet.expCounterDimensions.X, (int) ToolSet.expCounterDimensions.Y);
-            this.expCounterBox1 = new Rectangle(((int) ToolSet.expCounterPosition.X) + 0x77, (int) ToolSet.expCounterPosition.Y, (int) ToolSet.expCounterDimensions.X, (int) ToolSet.expCounterDimensions.Y);
-            this.expCounterBox2 = new Rectangle(((int) ToolSet.expCounterPosition.X) + 0xee, (int) ToolSet.expCounterPosition.Y, ((int) ToolSet.expCounterDimensions.X) + 1, (int) ToolSet.expCounterDimensions.Y);
+            this.expCounterBox1 = new Rectangle(((int) ToolSet.expCounterPosition.X) + 119, (int) ToolSet.expCounterPosition.Y, (int) ToolSet.expCounterDimensions.X, (int) ToolSet.expCounterDimensions.Y);
+            this.expCounterBox2 = new Rectangle(((int) ToolSet.expCounterPosition.X) + 238, (int) ToolSet.expCounterPosition.Y, ((int) ToolSet.expCounterDimensions.X) + 1, (int) ToolSet.expCounterDimensions.Y);
         }
 
         public void ResetAll(int levelIndex)
@@ -580,9 +579,9 @@ namespace Rainbow_Runner
 
         public void Update(GameTime gameTime)
         {
-            if ((ToolSet.gameState != default(ToolSet.GameState)) && !ToolSet.GAMEOVER)
+            if ((ToolSet.gameState != ToolSet.GameState.Title) && !ToolSet.GAMEOVER)
             {
-                if (((ToolSet.GAMETYPE == ToolSet.GameType.ARCADE) || (ToolSet.GAMETYPE == ToolSet.GameType.ENDLESS)) && (ToolSet.SCORE_ACTUAL >= ((ulong) ((this.LIFEUPINDEX + 1) * (long) ToolSet.LIFEUPTHRESHOLD))))
+                if (((ToolSet.GAMETYPE == ToolSet.GameType.ARCADE) || (ToolSet.GAMETYPE == ToolSet.GameType.ENDLESS)) && (ToolSet.SCORE_ACTUAL >= ((ulong) (this.LIFEUPINDEX + 1) * ToolSet.LIFEUPTHRESHOLD)))
                 {
                     if (ToolSet.PARAM_LIVES < ToolSet.PARAM_MAXLIVES)
                     {
@@ -711,7 +710,7 @@ namespace Rainbow_Runner
                             break;
                         }
                 }
-                this.expDisplay = (int) (ToolSet.expBoxDimensions.X * (float) (((float) ToolSet.PARAM_EXP) / 1000f));
+                this.expDisplay = (int) (ToolSet.expBoxDimensions.X * (ToolSet.PARAM_EXP / 1000f));
                 this.expBar.X = (int) ToolSet.expBoxPosition.X;
                 this.expBar.Y = (int) ToolSet.expBoxPosition.Y;
                 this.expBar.Width = this.expDisplay;
@@ -719,7 +718,7 @@ namespace Rainbow_Runner
                 this.releaseTimer += gameTime.ElapsedGameTime.Milliseconds;
                 if (ToolSet.SHOWTUTORIAL)
                 {
-                    if (this.releaseTimer > (-32500 + (0x1964 * (ToolSet.TUTORIALINDEX + 1))))
+                    if (this.releaseTimer > (-32500 + (6500 * (ToolSet.TUTORIALINDEX + 1))))
                     {
                         ToolSet.TUTORIALINDEX++;
                     }
@@ -764,33 +763,32 @@ namespace Rainbow_Runner
             {
                 this.releaseTimer = 0;
             }
-            ToolSet.Difficulty difficulty = ToolSet.DIFFICULTY;
-            switch (difficulty)
+            switch (ToolSet.DIFFICULTY)
             {
                 case ToolSet.Difficulty.BEGINNER:
-                    ToolSet.LIFEUPTHRESHOLD = 0x16e360L;
+                    ToolSet.LIFEUPTHRESHOLD = 1500000;
                     break;
 
                 case ToolSet.Difficulty.EASY:
-                    ToolSet.LIFEUPTHRESHOLD = 0x1e8480L;
+                    ToolSet.LIFEUPTHRESHOLD = 2000000;
                     break;
 
                 case ToolSet.Difficulty.NORMAL:
-                    ToolSet.LIFEUPTHRESHOLD = 0x5b8d80L;
+                    ToolSet.LIFEUPTHRESHOLD = 6000000;
                     break;
 
                 case ToolSet.Difficulty.RIDICULOUS:
-                    ToolSet.LIFEUPTHRESHOLD = 0x6acfc0L;
+                    ToolSet.LIFEUPTHRESHOLD = 7000000;
                     break;
 
                 case ToolSet.Difficulty.MASOCHISTIC:
-                    ToolSet.LIFEUPTHRESHOLD = 0x7a1200L;
+                    ToolSet.LIFEUPTHRESHOLD = 8000000;
                     break;
             }
             this.gameOverMode = false;
             this.SPAWNINDEX = 0;
             this.SPAWNEDLIST = null;
-            this.musicDelay = 0x4b0;
+            this.musicDelay = 1200;
             this.musicChecked = false;
             this.healthDisplay = 0;
             foreach (Enemy enemy in this.enemyList)
@@ -808,25 +806,25 @@ namespace Rainbow_Runner
                     {
                         case 0:
                             this.blockCount = 30;
-                            this.blockLimit1 = 0xe;
+                            this.blockLimit1 = 14;
                             this.blockLimit2 = 10;
                             break;
 
                         case 1:
-                            this.blockCount = 0x21;
-                            this.blockLimit1 = 0xe;
+                            this.blockCount = 33;
+                            this.blockLimit1 = 14;
                             this.blockLimit2 = 10;
                             break;
 
                         case 2:
-                            this.blockCount = 0x24;
-                            this.blockLimit1 = 0xe;
+                            this.blockCount = 36;
+                            this.blockLimit1 = 14;
                             this.blockLimit2 = 10;
                             break;
 
                         case 3:
-                            this.blockCount = 0x27;
-                            this.blockLimit1 = 0xe;
+                            this.blockCount = 39;
+                            this.blockLimit1 = 14;
                             this.blockLimit2 = 10;
                             break;
                     }
