@@ -20,7 +20,7 @@ namespace Rainbow_Runner
         int bulletCount;
 
         Vector2 shotDirection1, shotDirection2, shotDirection3, shotDirection4;
-        Matrix rM1, rM2, rM3, rM4;
+        Matrix rotationMatrix1, rotationMatrix2, rotationMatrix3, rotationMatrix4;
         float rotation;
 
         public SPATTACKTYPE SpAttackType;
@@ -83,18 +83,18 @@ namespace Rainbow_Runner
                             //follow an identical path (i.e. not what you meant to do)).
                         
                         rotation = (shootIndex * 0.049087387f) - 0.02f * shootIndex;
-                        rM1 = Matrix.CreateRotationZ(rotation);
-                        rM2 = Matrix.CreateRotationZ(rotation + 0.7853982f);
-                        rM3 = Matrix.CreateRotationZ(rotation + 1.5707964f);
-                        rM4 = Matrix.CreateRotationZ(rotation + 1.5707964f + 0.7853982f);
-                        shotDirection1.X = rM1.M12;
-                        shotDirection1.Y = rM1.M11;
-                        shotDirection2.X = rM2.M12;
-                        shotDirection2.Y = rM2.M11;
-                        shotDirection3.X = rM3.M12;
-                        shotDirection3.Y = rM3.M11;
-                        shotDirection4.X = rM4.M12;
-                        shotDirection4.Y = rM4.M11;
+                        rotationMatrix1 = Matrix.CreateRotationZ(rotation);
+                        rotationMatrix2 = Matrix.CreateRotationZ(rotation + MathHelper.PiOver4);
+                        rotationMatrix3 = Matrix.CreateRotationZ(rotation + MathHelper.PiOver2);
+                        rotationMatrix4 = Matrix.CreateRotationZ(rotation + MathHelper.PiOver2 + MathHelper.PiOver4);
+                        shotDirection1.X = rotationMatrix1.M12;
+                        shotDirection1.Y = rotationMatrix1.M11;
+                        shotDirection2.X = rotationMatrix2.M12;
+                        shotDirection2.Y = rotationMatrix2.M11;
+                        shotDirection3.X = rotationMatrix3.M12;
+                        shotDirection3.Y = rotationMatrix3.M11;
+                        shotDirection4.X = rotationMatrix4.M12;
+                        shotDirection4.Y = rotationMatrix4.M11;
                         ToolSet.bossBulletSpecialArray[shootIndex].Fire(emitPosition, speed * shotDirection1, this.colorIndex);
                         ToolSet.bossBulletSpecialArray[shootIndex + 1].Fire(emitPosition, -(speed * shotDirection1), this.colorIndex);
                         ToolSet.bossBulletSpecialArray[shootIndex + 2].Fire(emitPosition, speed * shotDirection2, this.colorIndex);
@@ -120,8 +120,8 @@ namespace Rainbow_Runner
                         if (shootIndex / 8 % 2 == 0)
                         {
                             float slightOff = -(MathHelper.PiOver2 + 0.2f); 
-                            rM1 = Matrix.CreateRotationZ(slightOff);
-                            shotDirection1 = new Vector2(rM1.M12, rM1.M11);
+                            rotationMatrix1 = Matrix.CreateRotationZ(slightOff);
+                            shotDirection1 = new Vector2(rotationMatrix1.M12, rotationMatrix1.M11);
 
                             ToolSet.ShakeScreen();
                             ToolSet.bossBulletSpecialArray[shootIndex].Fire(emitPosition + new Vector2(0, 0), speed * shotDirection1, 0.02f, this.colorIndex);
@@ -136,8 +136,8 @@ namespace Rainbow_Runner
                         else
                         {
                             float slightOff = -(MathHelper.PiOver2 - 0.2f);
-                            rM1 = Matrix.CreateRotationZ(slightOff);
-                            shotDirection1 = new Vector2(rM1.M12, rM1.M11); ToolSet.ShakeScreen();
+                            rotationMatrix1 = Matrix.CreateRotationZ(slightOff);
+                            shotDirection1 = new Vector2(rotationMatrix1.M12, rotationMatrix1.M11); ToolSet.ShakeScreen();
                             ToolSet.bossBulletSpecialArray[shootIndex].Fire(emitPosition + new Vector2(140, -70), speed * shotDirection1, -0.02f, this.colorIndex);
                             ToolSet.bossBulletSpecialArray[shootIndex+1].Fire(emitPosition + new Vector2(120, -60), speed * shotDirection1, -0.05f, this.colorIndex);
                             ToolSet.bossBulletSpecialArray[shootIndex+2].Fire(emitPosition + new Vector2(100, -50), speed * shotDirection1, -0.08f, this.colorIndex);
