@@ -125,10 +125,10 @@ namespace Rainbow_Runner
                 //set boss type:
                     switch (bossIndex)
                     {
-                        case (int)0: bossType = ToolSet.BossType.Cardinus; break;
-                        case (int)1: bossType = ToolSet.BossType.Wizardus; break;
-                        case (int)2: bossType = ToolSet.BossType.Tankus; break;
-                        case (int)3: bossType = ToolSet.BossType.Monarchus; break;
+                        case 0: bossType = ToolSet.BossType.Cardinus; break;
+                        case 1: bossType = ToolSet.BossType.Wizardus; break;
+                        case 2: bossType = ToolSet.BossType.Tankus; break;
+                        case 3: bossType = ToolSet.BossType.Monarchus; break;
                     }
 
                 //Set the base health setting (not correct):
@@ -143,7 +143,7 @@ namespace Rainbow_Runner
                             headOffset = new Vector2(0, 195);
                             shotOffset = new Vector2(30, 240);
                             hasExtraSprite = false;
-                            collisionBounds = new Rectangle(-2000, -2000, (int)450, (int)80);
+                            collisionBounds = new Rectangle(-2000, -2000, 450, 80);
                             collisionBoundsOffset = new Vector2(0, 190);
                             damageBounds = new Rectangle(-2000, -2000, 170, 120);
                             damageBoundsOffset = new Vector2(30, 165);
@@ -158,7 +158,7 @@ namespace Rainbow_Runner
                             position = new Vector2(800, -125);
                             specialAttack.emitPosition = new Vector2(1000, 353);
                             hasExtraSprite = true;
-                            collisionBounds = new Rectangle(-2000, -2000, (int)180, (int)450);
+                            collisionBounds = new Rectangle(-2000, -2000, 180, 450);
                             collisionBoundsOffset = new Vector2(60, -100);
                             damageBounds = new Rectangle(-2000, -2000, 140, 140);
                             damageBoundsOffset = new Vector2(60, -95);
@@ -171,7 +171,7 @@ namespace Rainbow_Runner
                             extraOffset = new Vector2(70, 125);
                             shotOffset = new Vector2(-20, 320);
                             hasExtraSprite = true;
-                            collisionBounds = new Rectangle(-2000, -2000, (int)200, (int)410);
+                            collisionBounds = new Rectangle(-2000, -2000, 200, 410);
                             collisionBoundsOffset = new Vector2(20, 0);
                             damageBounds = new Rectangle(-2000, -2000, 110, 110);
                             damageBoundsOffset = new Vector2(70, 125);
@@ -184,7 +184,7 @@ namespace Rainbow_Runner
                             extraOffset = new Vector2(-85, -85);
                             shotOffset = new Vector2(-55, -55);
                             hasExtraSprite = true;
-                            collisionBounds = new Rectangle(-2000, -2000, (int)400, (int)150);
+                            collisionBounds = new Rectangle(-2000, -2000, 400, 150);
                             collisionBoundsOffset = new Vector2(-165, 115);
                             damageBounds = new Rectangle(-2000, -2000, 80, 145);
                             damageBoundsOffset = new Vector2(-20, -15);
@@ -931,7 +931,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region Pattern Shotgun
-                                                    case (int)0:
+                                                    case 0:
                                                         angleRotation = (-(float)(Math.PI) / 2);
                                                         rotationMatrix1 = Matrix.CreateRotationZ(angleRotation - (float)0.30);
                                                         rotationMatrix2 = Matrix.CreateRotationZ(angleRotation + (float)0.30);
@@ -949,7 +949,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Cross
-                                                    case (int)1:
+                                                    case 1:
                                                         angleRotation = ((float)0.30 * shootIndex);
                                                         rotationMatrix0 = Matrix.CreateRotationZ(angleRotation);
                                                         rotationMatrix1 = Matrix.CreateRotationZ(angleRotation + ((float)(Math.PI) * 2 / 3));
@@ -997,7 +997,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternSpiral
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 20 == 0)
                                                         {
                                                             ChangeColor();
@@ -1023,7 +1023,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternPinWheel
-                                                    case (int)1:
+                                                    case 1:
                                                         if (shootIndex % 16 == 0)
                                                         {
                                                             ChangeColor();
@@ -1076,7 +1076,7 @@ namespace Rainbow_Runner
                                                 {
                                                     #region PatternSpiral2
 
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 10 == 0)
                                                         {
                                                             ChangeColor();
@@ -1126,7 +1126,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternSpiral
-                                                    case (int)1:
+                                                    case 1:
                                                         if (shootIndex % 10 == 0)
                                                         {
                                                             ChangeColor();
@@ -1152,7 +1152,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternPinWheel
-                                                    case (int)2:
+                                                    case 2:
                                                         if (shootIndex % 8 == 0)
                                                         {
                                                             ChangeColor();
@@ -1203,7 +1203,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternSpiral2
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 40 == 0)
                                                         {
                                                             if (moveDirectionToggle == true)
@@ -1249,7 +1249,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternSpiral
-                                                    case (int)1:
+                                                    case 1:
                                                         angleRotation = ((float)-0.3926991 * shootIndex) - ((float)0.02 * shootIndex);
                                                         rotationMatrix0 = Matrix.CreateRotationZ(angleRotation);
                                                         rotationMatrix = Matrix.CreateRotationZ(angleRotation + ((float)(Math.PI) / 2));
@@ -1271,7 +1271,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternPinWheel
-                                                    case (int)2:
+                                                    case 2:
                                                         if (shootIndex % 8 == 0)
                                                         {
                                                             if (moveDirectionToggle == true)
@@ -1321,7 +1321,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternSpiral2
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 40 == 0)
                                                         {
                                                             if (moveDirectionToggle == true)
@@ -1367,7 +1367,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternSpiral
-                                                    case (int)1:
+                                                    case 1:
                                                         if (shootIndex % 100 == 0)
                                                         {
                                                             if (moveDirectionToggle == true)
@@ -1408,7 +1408,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternPinWheel
-                                                    case (int)2:
+                                                    case 2:
                                                         if (shootIndex % 7 == 0)
                                                         {
                                                             if (moveDirectionToggle == true)
@@ -1474,7 +1474,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region Pattern Pair
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 2 == 0)
                                                         {
                                                             mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)1.8);
@@ -1492,7 +1492,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Wave
-                                                    case (int)1:
+                                                    case 1:
                                                         mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)2.2);
                                                         if (shootIndex % 2 == 0)
                                                         {
@@ -1508,7 +1508,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Shotgun
-                                                    case (int)2:
+                                                    case 2:
                                                         mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)2.6);
                                                         if (shootIndex % 2 == 0)
                                                         {
@@ -1540,7 +1540,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region Pattern Pair
-                                                    case (int)0:
+                                                    case 0:
                                                         if (shootIndex % 2 == 0)
                                                         {
                                                             mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)1.8);
@@ -1557,7 +1557,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Wave
-                                                    case (int)1:
+                                                    case 1:
                                                         mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)2.2);
                                                         if (shootIndex % 2 == 0)
                                                         {
@@ -1573,7 +1573,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Shotgun
-                                                    case (int)2:
+                                                    case 2:
                                                         mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)2.6);
                                                         if (shootIndex % 2 == 0)
                                                         {
@@ -1597,24 +1597,24 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region Pattern Assault
-                                                    case (int)3:
+                                                    case 3:
                                                         mvDirection = Vector2.Multiply(new Vector2(shotDirection.Y, shotDirection.X), (float)3.2);
                                                         if (shootIndex % 2 == 0)
                                                         {
                                                             ToolSet.bossBulletArray[bulletsToShoot[0]].Fire(
-                                                                position + shotOffset, bulletSpeed * shotDirection - ((float)3) * mvDirection, (float)-0.3,
+                                                                position + shotOffset, bulletSpeed * shotDirection - 3 * mvDirection, (float)-0.3,
                                                                 (int)(ToolSet.Color.Rainbow));
                                                             ToolSet.bossBulletArray[bulletsToShoot[1]].Fire(
-                                                                position + shotOffset, bulletSpeed * shotDirection + ((float)3) * mvDirection, (float)0.2,
+                                                                position + shotOffset, bulletSpeed * shotDirection + 3 * mvDirection, (float)0.2,
                                                                 (int)(ToolSet.Color.Rainbow));
                                                         }
                                                         else
                                                         {
                                                             ToolSet.bossBulletArray[bulletsToShoot[0]].Fire(
-                                                                position + shotOffset, bulletSpeed * shotDirection - ((float)3) * mvDirection, (float)-0.2,
+                                                                position + shotOffset, bulletSpeed * shotDirection - 3 * mvDirection, (float)-0.2,
                                                                 (int)(ToolSet.Color.Rainbow));
                                                             ToolSet.bossBulletArray[bulletsToShoot[1]].Fire(
-                                                                position + shotOffset, bulletSpeed * shotDirection + ((float)3) * mvDirection, (float)0.3,
+                                                                position + shotOffset, bulletSpeed * shotDirection + 3 * mvDirection, (float)0.3,
                                                                 (int)(ToolSet.Color.Rainbow));
                                                         }
                                                         break;
@@ -1638,7 +1638,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternCross
-                                                    case (int)0:
+                                                    case 0:
                                                         angleRotation = 0;
                                                         angleRotation = ((float)0.06 * shootIndex) - ((float)(Math.PI) / 2);
                                                         rotationMatrix0 = Matrix.CreateRotationZ(angleRotation);
@@ -1662,7 +1662,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternCurtain
-                                                    case (int)1:
+                                                    case 1:
                                                         rotationMatrix0 = Matrix.CreateRotationZ(0);
                                                         rotationMatrix = Matrix.CreateRotationZ(-(float)(Math.PI) / 2);
 
@@ -1704,7 +1704,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternWindows
-                                                    case (int)2:
+                                                    case 2:
                                                         if (shootIndex % 2 == 0)
                                                         {
                                                             offset = 0;
@@ -1729,13 +1729,13 @@ namespace Rainbow_Runner
                                                             colorIndexTemp = colorIndex;
                                                             shotDirection = new Vector2(rotationMatrix0.M12, rotationMatrix0.M11);
                                                             ToolSet.bossBulletArray[bulletsToShoot[0]].Fire(
-                                                                new Vector2(40 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, colorIndexTemp);
+                                                                new Vector2(40 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, colorIndexTemp);
                                                             ToolSet.bossBulletArray[bulletsToShoot[1]].Fire(
-                                                                new Vector2(340 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, colorIndexTemp);
+                                                                new Vector2(340 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, colorIndexTemp);
                                                             ToolSet.bossBulletArray[bulletsToShoot[2]].Fire(
-                                                                new Vector2(640 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, colorIndexTemp);
+                                                                new Vector2(640 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, colorIndexTemp);
                                                             ToolSet.bossBulletArray[bulletsToShoot[3]].Fire(
-                                                                new Vector2(940 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, colorIndexTemp);
+                                                                new Vector2(940 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, colorIndexTemp);
                                                             SoundManager.Play(ToolSet.SNDindex.ricochet);
                                                         }
                                                         break;
@@ -1751,7 +1751,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternCross
-                                                    case (int)0:
+                                                    case 0:
                                                         angleRotation = 0;
                                                         angleRotation = ((float)0.06 * shootIndex) - ((float)(Math.PI) / 2);
                                                         rotationMatrix0 = Matrix.CreateRotationZ(angleRotation);
@@ -1782,7 +1782,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternCurtain
-                                                    case (int)1:
+                                                    case 1:
                                                         rotationMatrix0 = Matrix.CreateRotationZ(0);
                                                         rotationMatrix = Matrix.CreateRotationZ(-(float)(Math.PI) / 2);
 
@@ -1831,7 +1831,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternWindows
-                                                    case (int)2:
+                                                    case 2:
                                                         if (shootIndex % 2 == 0)
                                                         {
                                                             offset = 0;
@@ -1884,7 +1884,7 @@ namespace Rainbow_Runner
                                                 switch (patternIndex)
                                                 {
                                                     #region PatternCross
-                                                    case (int)0:
+                                                    case 0:
                                                         angleRotation = 0;
                                                         angleRotation = ((float)0.06 * shootIndex) - ((float)(Math.PI) / 2);
                                                         rotationMatrix0 = Matrix.CreateRotationZ(angleRotation);
@@ -1905,7 +1905,7 @@ namespace Rainbow_Runner
                                                         break;
                                                     #endregion
                                                     #region PatternCurtain
-                                                    case (int)1:
+                                                    case 1:
                                                         rotationMatrix0 = Matrix.CreateRotationZ(0);
                                                         rotationMatrix = Matrix.CreateRotationZ(-(float)(Math.PI) / 2);
 
@@ -1949,7 +1949,7 @@ namespace Rainbow_Runner
 
                                                     #endregion
                                                     #region PatternWindows
-                                                    case (int)2:
+                                                    case 2:
                                                         switch (shootIndex % 2 == 0)
                                                         {
                                                             case true:
@@ -1970,17 +1970,17 @@ namespace Rainbow_Runner
 
                                                                 shotDirection = new Vector2(rotationMatrix0.M12, rotationMatrix0.M11);
                                                                 ToolSet.bossBulletArray[bulletsToShoot[0]].Fire(
-                                                                new Vector2(40 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                new Vector2(40 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 ToolSet.bossBulletArray[bulletsToShoot[1]].Fire(
-                                                                    new Vector2(215 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                    new Vector2(215 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 ToolSet.bossBulletArray[bulletsToShoot[2]].Fire(
-                                                                    new Vector2(390 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                    new Vector2(390 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 ToolSet.bossBulletArray[bulletsToShoot[3]].Fire(
-                                                                    new Vector2(565 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                    new Vector2(565 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 ToolSet.bossBulletArray[bulletsToShoot[4]].Fire(
-                                                                    new Vector2(740 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                    new Vector2(740 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 ToolSet.bossBulletArray[bulletsToShoot[5]].Fire(
-                                                                    new Vector2(915 + offset, 10), bulletSpeed / 2 * shotDirection, (float)666, (int)(ToolSet.Color.Rainbow));
+                                                                    new Vector2(915 + offset, 10), bulletSpeed / 2 * shotDirection, 666f, (int)(ToolSet.Color.Rainbow));
                                                                 SoundManager.Play(ToolSet.SNDindex.ricochet);
                                                                 break;
                                                         }

@@ -561,7 +561,7 @@ namespace Rainbow_Runner
 				ToolSet.PARAM_EXP = 0;
 				ToolSet.PARAM_LEVEL = 0;
 				
-				ToolSet.PARAM_LIVES = (int)1;
+				ToolSet.PARAM_LIVES = 1;
 				ToolSet.LEVEL.ResetAll(0);
 				ToolSet.LEVEL.SetStage();
 				}
