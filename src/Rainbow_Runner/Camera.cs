@@ -27,9 +27,6 @@ namespace Rainbow_Runner
 
        public void Update(GraphicsDevice graphicsDevice)
         {
-            Viewport view = graphicsDevice.Viewport;
-            int screenw = view.Width;
-            int screenh = view.Height;
         }
 
        public void MoveCameraTo(Vector2 pos, int speed)

@@ -51,14 +51,14 @@ namespace Rainbow_Runner
         }
         
         /// <summary>
-        /// Step 1 : When is it infected, killed?
+        /// When is it infected, killed?
         /// </summary>
         public bool Active
         {
             get { return TimeSinceStart < Lifetime; }
         }
 
-        // Step 2 : Init is called while we add the particle-blast to our system
+        // Init is called while we add the particle-blast to our system
         public void Initialize(Vector2 position, Vector2 velocity, Vector2 acceleration,
                                float lifetime, float scale, float rotationSpeed)
         {
@@ -78,7 +78,7 @@ namespace Rainbow_Runner
             Rotation = ToolSet.RandomBetween(0, MathHelper.TwoPi);
         }
 
-        // Step 3 : Particle was initialized so it Updates
+        // Particle was initialized so it Updates
         // every physical calculation we want to say ...
         public void Update(float dt)
         {
