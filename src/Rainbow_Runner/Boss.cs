@@ -986,7 +986,7 @@ namespace Rainbow_Runner
                                     }
                                 } break;
                             #endregion
-                            #region CASE Monarcus
+                            #region CASE Monarchus
                             case ToolSet.BossType.Monarchus:
                                 {
                                     switch (ToolSet.DIFFICULTY)

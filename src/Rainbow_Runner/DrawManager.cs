@@ -272,7 +272,7 @@ namespace Rainbow_Runner
                     }
                 }
 
-                #region GAMEOVER CONTRO L
+                #region GAMEOVER CONTROL
                 titleMenu.highScoreTable.Update();
                 if (holdoutTimer > 0)
                     holdoutTimer--;

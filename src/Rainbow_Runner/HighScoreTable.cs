@@ -37,8 +37,8 @@ namespace Rainbow_Runner
         public string[][] string_scoreWallRun = new string[5][];
         public string[][] string_scoreBossRush = new string[5][];
 
-        string[] titleString0 = new string[5];
-        string[] titleString1 = new string[4];
+        string[] difficultyTitles = new string[5];
+        string[] modeTitles = new string[4];
 
         StringBuilder initialsBuilder = new StringBuilder("AAA", 3);
         int scoreIndex = -1;
@@ -69,16 +69,16 @@ namespace Rainbow_Runner
                 }
             }
 
-            titleString0[0] = "beginner";
-            titleString0[1] = "easy";
-            titleString0[2] = "normal";
-            titleString0[3] = "hard";
-            titleString0[4] = "masochistic";
+            difficultyTitles[0] = "beginner";
+            difficultyTitles[1] = "easy";
+            difficultyTitles[2] = "normal";
+            difficultyTitles[3] = "hard";
+            difficultyTitles[4] = "masochistic";
 
-            titleString1[0] = "arcade";
-            titleString1[1] = "endless";
-            titleString1[2] = "wall hero";
-            titleString1[3] = "boss rush";
+            modeTitles[0] = "arcade";
+            modeTitles[1] = "endless";
+            modeTitles[2] = "wall hero";
+            modeTitles[3] = "boss rush";
         }
         #endregion
 
@@ -1177,8 +1177,8 @@ namespace Rainbow_Runner
 
         public void SetTableTitle()
         {
-            difficultyString = titleString0[displayDifficultyIndex];
-            modeString = titleString1[displayModeIndex];
+            difficultyString = difficultyTitles[displayDifficultyIndex];
+            modeString = modeTitles[displayModeIndex];
         }
 
         public void Draw(SpriteBatch spriteBatch)

@@ -7,7 +7,7 @@ namespace Rainbow_Runner
     public class PixelDust : ParticleSystem
     {
         /// <param name="game">The current Game.</param>
-        /// <param name="howManyEffects">The default number of PixieDust effects.</param>
+        /// <param name="howManyEffects">The default number of PixelDust effects.</param>
         /// <param name="layer">The layer to draw particles.</param>
         public PixelDust(Microsoft.Xna.Framework.Game game,
             int howManyEffects,

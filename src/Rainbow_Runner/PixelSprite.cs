@@ -43,12 +43,12 @@ namespace Rainbow_Runner
             for (int i = 0; i < frameCount; i++)
             {
 
-                for (int y = 0; y < mapDimensions.X; y++)
+                for (int x = 0; x < mapDimensions.X; x++)
                 {
-                    for (int x = 0; x < mapDimensions.Y; x++)
+                    for (int y = 0; y < mapDimensions.Y; y++)
                     {
 
-                        Rectangle pixelInfo = new Rectangle(y, x, 1, 1);
+                        Rectangle pixelInfo = new Rectangle(x, y, 1, 1);
 
                         Color[] pixelColor = new Color[1];
 
@@ -59,19 +59,19 @@ namespace Rainbow_Runner
                         {
                             if (pixelColor[0] == Color.Red)
                             {
-                                pixelArrayList[i, y, x] = new Pixel(new Vector2(y * ToolSet.pixelSize, x * ToolSet.pixelSize), Vector2.Zero, 0);
+                                pixelArrayList[i, x, y] = new Pixel(new Vector2(x * ToolSet.pixelSize, y * ToolSet.pixelSize), Vector2.Zero, 0);
                             }
                             else if (pixelColor[0] == Color.Blue)
                             {
-                                pixelArrayList[i, y, x] = new Pixel(new Vector2(y * ToolSet.pixelSize, x * ToolSet.pixelSize), Vector2.Zero, 1);
+                                pixelArrayList[i, x, y] = new Pixel(new Vector2(x * ToolSet.pixelSize, y * ToolSet.pixelSize), Vector2.Zero, 1);
                             }
                             else if (pixelColor[0] == Color.Black)
                             {
-                                pixelArrayList[i, y, x] = new Pixel(new Vector2(y * ToolSet.pixelSize, x * ToolSet.pixelSize), Vector2.Zero, 2);
+                                pixelArrayList[i, x, y] = new Pixel(new Vector2(x * ToolSet.pixelSize, y * ToolSet.pixelSize), Vector2.Zero, 2);
                             }
                             else if (pixelColor[0] == Color.White)
                             {
-                                pixelArrayList[i, y, x] = null;
+                                pixelArrayList[i, x, y] = null;
                             }
                         }
 

@@ -524,9 +524,9 @@ namespace Rainbow_Runner
         }
         public void DrawWeapon(SpriteBatch spriteBatch)
         {
-            foreach (Bullet bullito in bulletList)
-                if (bullito.isActive)
-                    bullito.Draw(spriteBatch);
+            foreach (Bullet bullet in bulletList)
+                if (bullet.isActive)
+                    bullet.Draw(spriteBatch);
         }
         public void Respawn()
         {
